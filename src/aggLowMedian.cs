@@ -1,0 +1,66 @@
+namespace LorviRa
+{
+    public class aggLowMedian : clsAggregation
+    {
+        public override string Name()
+        {
+            return "Low Median";
+        }
+        public override string Description()
+        {
+            return "Selects the median number in a list, resolving ties by taking the low medians.";
+        }
+        public override string Key()
+        {
+            return "LOWMEDIAN";
+        }
+
+
+        public override object Base(ctcDirection bDirection, ref colWeightedList cCol, ref bool bFlag)
+        {
+            cCol = new colWeightedList(true);
+            return null;
+        }
+        public object SingleValue(ctcDirection bDirection, ref object dBaseVal, ref colWeightedList cCol, ref bool bFlag)
+        {
+            return dBaseVal;
+        }
+        public override void Combine(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
+        {
+            bFlag = false;
+            if (Value2 != null)
+            {
+                cCol.Add((double)Value2, (object)null);
+            }
+        }
+        public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
+        {
+            object[] myVals = cCol.GetMidValues();
+            if (myVals == null)
+            {
+                Value1 = null;
+            }
+            else
+            {
+                if (myVals.Length > 1)
+                {
+                    if ((double)myVals[0] < (double)myVals[1])
+                    {
+                        Value1 = (double)myVals[0];
+                    }
+                    else
+                    {
+                        Value1 = (double)myVals[1];
+                    }
+                }
+                else
+                {
+                    Value1 = (double)myVals[0];
+                }
+            }
+            cCol.Clear();
+            cCol = null;
+        }
+
+    }
+}
