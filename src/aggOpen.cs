@@ -1,6 +1,3 @@
-using LorviRa.Events.Scheduler.Aggregation;
-using LorviRa.Core.Exceptions;
-using LorviRa.Core.Clr;
 
 namespace LorviRa
 {

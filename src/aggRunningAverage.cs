@@ -1,5 +1,3 @@
-using CKLingo;
-using LorviRa._Collections;
 namespace LorviRa {
 	public class aggRunningAverage : clsAggregation {
 		

@@ -2,16 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using LorviRa.Core.Exceptions;
-using LorviRa.Core.Core_Structures;
-using LorviRa.Repository;
 
 namespace LorviRa
 {
 
-    public partial class clsApp
+    public partial class clsApp : LorviRa.modTCOM.IclsApp
     {
         public colPlugins Plugins;
+        public LorviRa.modTCOM.IcolThreader Threads;
+        private LorviRa.modTCOM.IclsAppHeader m_def;
         public LorviRa.modTCOM.IclsAppHeader def
         {
             get { return m_def; }

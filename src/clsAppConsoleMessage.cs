@@ -1,11 +1,10 @@
 using System;
-using LorviRa.Core.Exceptions;
-using LorviRa.Repository;
 
 namespace LorviRa
 {
     public partial class clsAppConsoleMessage
     {
+        public eConsoleMessageType Type;
         public string Message;
         public DateTime Timestamp;
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using LorviRa.Core.Exceptions;
 using LorviRa.Properties;
-using LorviRa.Core.Core_Structures;
-using LorviRa.Repository;
 
 namespace LorviRa
 {
@@ -10,7 +7,7 @@ namespace LorviRa
     /// Holds one app definition as read from a .app file by colApps; the m_ fields are public, so
     /// callers can bypass the properties.
     /// </summary>
-    public class clsAppHeader
+    public class clsAppHeader : LorviRa.modTCOM.IclsAppHeader
     {
         #region "Properties that define DorraTor App"
         //these define a DorraTor App

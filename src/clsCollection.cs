@@ -40,6 +40,18 @@ namespace LorviRa
             
             this.InnerList.Add(new KeyValuePair<string, object>(Key, Item));
         }
+        public void Add(object Item)
+        {
+            this.Add(Item, null, null, null);
+        }
+        public void Add(object Item, string Key)
+        {
+            this.Add(Item, Key, null, null);
+        }
+        public void Add(object Item, string Key, object Before)
+        {
+            this.Add(Item, Key, Before, null);
+        }
         /// <summary>
         /// With neither Before nor After the item goes to the end. Before wins when both are given
         /// only if After is null; otherwise After is used.

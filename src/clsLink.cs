@@ -8,7 +8,7 @@ using System.Text;
 
 namespace LorviRa
 {
-    public partial class clsLink
+    public partial class clsLink : LorviRa.modTCOM.IclsLink
     {
         private const byte LM_BUFFCHAR = 180;
         private const byte LM_BUFFCHAR_B = 80;
@@ -22,6 +22,11 @@ namespace LorviRa
         public Socket m_Sock { get { return m_m_Sock; } set { m_m_Sock = value; } } //default socket for out going comms, for in coming comms this is the socket the thread listens on
 
         public Exception Err;
+        private LorviRa.modTCOM.IclsLinker m_Parent;
+        private ctlRole m_Role;
+        private ctlPolarity m_Polarity;
+        private ctlState m_State;
+        private ctlStartAction m_StartAction;
         private Queue<string> m_MessagesIn;
         private Queue<string> m_MessagesOut;
         private clsTimeCalc m_TC;

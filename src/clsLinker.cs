@@ -8,7 +8,7 @@ using LorviRa;
 
 namespace LorviRa
 {
-	public partial class clsLinker
+	public partial class clsLinker : IclsLinker
 	{
 		/// <summary>
 		/// Several of these fields are never read or written in this file.
@@ -33,6 +33,7 @@ namespace LorviRa
 		/// reused in this file.
 		/// </summary>
 		List<int> cFreeLinks;
+		List<IclsLink> m_Links;
 
 		//~~~~~ PROPERTIES
 		public List<IclsLink> Links

@@ -2,7 +2,7 @@ using LorviRa.modTCOM;
 
 namespace LorviRa
 {
-	public partial class clsPluginHeader
+	public partial class clsPluginHeader : IclsPluginHeader
 	{
 		string m_Filename;
 		string m_Name;
@@ -21,6 +21,7 @@ namespace LorviRa
 		/// </summary>
 		int m_MaxInstances;
 		bool m_AutoStart;
+		ePluginType m_PluginType;
 
 		//~~~~~ PROPERTIES
 		public string Filename

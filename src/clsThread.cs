@@ -9,7 +9,7 @@ using System.Reflection;
 namespace LorviRa
 {
 	//Template for Plugins OR for an internal Thread class.
-	public partial class clsThread : clsLinker
+	public partial class clsThread : clsLinker, IclsThread
 	{
 		/// <summary>
 		/// Parameters are held in their own list instead of in the inherited collection, so the
@@ -19,7 +19,10 @@ namespace LorviRa
 		protected Thread m_Thread;
 		string m_Name;
 		int m_Port;
-		Assembly m_Asm;
+		protected Assembly m_Asm;
+		protected IclsPluginHeader m_Assembly;
+		IcolThreader m__Parent;
+		ctOpState m_OpState;
 
 		//~~~~~ PROPERTIES
 		
@@ -185,6 +188,35 @@ namespace LorviRa
 			//Lastly, start it.
 			this.Start();
 		}
+
+		/// <summary>
+		/// Same steps as the header constructors, for an internal thread that has no plugin header.
+		/// </summary>
+		public clsThread(IcolThreader p, string sName, int port, string sGreeting)
+		{
+			m_OpState = ctOpState.cteNull;
+			m_Asm = null;
+			m_Assembly = null;
+
+			m_OpState = ctOpState.cteStarting;
+			FriendInit(modNetworking.LocalNonLoopbackIP(), port, sGreeting);
+
+			this.Parent = p;
+			this.m_Name = sName;
+			this.m_Port = port;
+
+			m_Params = new clsThreadParams();
+
+			m_Thread = new Thread(new ThreadStart(Main));
+
+			this.Start();
+		}
+		public clsThread(ref IcolThreader p, string sName, int port, string sGreeting)
+			: this(p, sName, port, sGreeting)
+		{ }
+		public clsThread(string sName, int port, string sGreeting)
+			: this((IcolThreader)null, sName, port, sGreeting)
+		{ }
 
 		//All of this nonsense is to provide a way to get people to use the server listening port within code, without reference/awareness of the servers own variables/structures/?AddressSpace
 		public clsThread(ref IcolThreader p, string sName, string sGreeting)

@@ -535,6 +535,28 @@ namespace LorviRa
         }
 
         /// <summary>
+        /// Drops the empty parts when bRemoveEmpty is set.
+        /// </summary>
+        private string[] SafeSplit(string sString, string sSplitString, bool bRemoveEmpty)
+        {
+            return sString.Split(new string[] { sSplitString }, bRemoveEmpty ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None);
+        }
+
+        /// <summary>
+        /// Returns the text between the first sOpen and the next sClose, and removes that part,
+        /// both marks included, from s; "" when there is none.
+        /// </summary>
+        private string PullFirst(ref string s, string sOpen, string sClose)
+        {
+            int iOpen = s.IndexOf(sOpen);
+            int iClose = (iOpen < 0) ? -1 : s.IndexOf(sClose, iOpen + sOpen.Length);
+            if (iClose < 0) return "";
+            string sPulled = s.Substring(iOpen + sOpen.Length, iClose - iOpen - sOpen.Length);
+            s = s.Remove(iOpen, iClose + sClose.Length - iOpen);
+            return sPulled;
+        }
+
+        /// <summary>
         /// Reads space-separated settings. DIMINSIONS sets the level count and type from the {…}
         /// groups, and AUTOQUEUE turns on auto-queueing. When asked to, the string is replaced by
         /// what is passed to the next level down.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LorviRa;
-using LorviRa._Collections;
 namespace LorviRa {
 	/// <summary>
 	/// Registry of aggregation strategies, looked up by a string such as each strategy's Key().

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LorviRa.Core.Exceptions;
-using LorviRa.Repository;
 using System.IO;
 
 

@@ -15,6 +15,8 @@ namespace LorviRa
 		/// returns false.
 		/// </summary>
 		public clsApp App;
+		private List<KeyValuePair<string, IclsPluginHeader>> m_Available;
+		private List<KeyValuePair<string, IPluginThread>> m_Loaded;
 
 		//~~~~~ PROPERTIES
 		public List<KeyValuePair<string, IclsPluginHeader>> Available

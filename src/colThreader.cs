@@ -4,8 +4,9 @@ using LorviRa.modTCOM;
 
 namespace LorviRa
 {
-    public partial class colThreader
+    public partial class colThreader : IcolThreader
     {
+        private List<KeyValuePair<string, IclsThread>> m_Threads;
         public clsApp m_App = null;
         public IclsApp App
         {

@@ -1,4 +1,3 @@
-using CKLingo;
 using System;
 using System.Threading;
 using LorviRa.Threading;

@@ -1,12 +1,16 @@
 using System;
 using System.Reflection;
 using System.Threading;
-using ckLogic;
 
 namespace LorviRa
 {
     public class trdDynamic : clsThread
     {
+        private modTCOM.IPluginThread m_DynObj;
+
+        public trdDynamic(modTCOM.IclsPluginHeader header, ref modTCOM.IcolThreader Threads)
+            : base(ref Threads, header)
+        { }
 
         public modTCOM.IclsPluginHeader Assembly { get { return m_Assembly; } }
         private void DynKill()

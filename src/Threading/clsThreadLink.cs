@@ -1,4 +1,3 @@
-using CKLingo;
 using System;
 using LorviRa;
 namespace LorviRa.Threading {
