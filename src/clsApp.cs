@@ -94,6 +94,9 @@ namespace LorviRa
 
             Plugins = new colPlugins(this);
             Threads = new colThreader(this);
+            // The controller is the first thread, so every plugin thread links to its port.
+            LorviRa.modTCOM.IclsThread tController = new trdController();
+            Threads.Add(ref tController);
             // The first array holds 10 messages, one grow step.
             m_ConsoleMessages = new clsAppConsoleMessage[m_ConsoleMessageStackGrowBy];
         }

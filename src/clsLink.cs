@@ -118,7 +118,7 @@ namespace LorviRa
         public double PerformRead()
         {
             if (m_Sock == null) { return 0; }
-            if (m_Sock.IsBound == false) { return 0; }
+            if (m_Sock.IsBound == false && m_Sock.Connected == false) { return 0; }
             double hReturn = 0;
             try
             {
@@ -191,7 +191,7 @@ namespace LorviRa
             try
             {
                 if (m_Sock == null) { return 0; }
-                if (m_Sock.IsBound == false) { return 0; }
+                if (m_Sock.IsBound == false && m_Sock.Connected == false) { return 0; }
                 if (m_Sock.Available > 0)
                 {
                     count = m_Sock.Receive(bytes, flags);
@@ -210,7 +210,7 @@ namespace LorviRa
         public double PerformWrite()
         {
             if (m_Sock == null) { return 0; }
-            if (m_Sock.IsBound == false) { return 0; }
+            if (m_Sock.IsBound == false && m_Sock.Connected == false) { return 0; }
 
             Double hReturn = 0;
             int nP = 0;

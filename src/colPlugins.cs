@@ -172,12 +172,14 @@ namespace LorviRa
 							//Therefore they are initialized now, but started later when the thread-control object gets to them in the wait-queue.
 							lConstruct = new trdDynamic(m_Available[i].Value, ref App.Threads);
 							App.Threads.Add(ref lConstruct);
+							m_Available[i].Value.Instances += 1;
 						}
 						else if (m_Available[i].Value.PluginType == ePluginType.Synchronous)
 						{	//Liteware are thread-similar plugins though that are non-threaded, they are thread-similar because they only process information using lock-free and static methods.
 							//These classes are much like libraries of support-functions written to help the main threads access and manage their data.
 							lConstruct = new trdDynamic(m_Available[i].Value, ref App.Threads);
 							App.Threads.Add(ref lConstruct);
+							m_Available[i].Value.Instances += 1;
 						}
 						else if (m_Available[i].Value.PluginType == ePluginType.Passive)
 						{

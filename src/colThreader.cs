@@ -22,11 +22,11 @@ namespace LorviRa
                 // collection when linkAdd runs.
                 nT.Parent = (IcolThreader)this;
                 KeyValuePair<string,IclsThread > c = new KeyValuePair<string,IclsThread>(nT.Name, nT);
-                // Every thread after the first is linked as a read-write server link to the first
+                // Every thread after the first is linked as a read-write client link to the first
                 // thread's port on the local host; the first thread has nobody to link to.
                 if (m_Threads.Count > 0)
                 {
-                    ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port, ctlRole.Server, ctlPolarity.RW);
+                    ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port, ctlRole.Client, ctlPolarity.RW);
                 }
                 m_Threads.Add(c);
                 // Returns the new position, or -1 if anything above threw, in which case the
@@ -47,7 +47,7 @@ namespace LorviRa
                     (IclsThread)new clsThread((IcolThreader)this, sName, port));
                 if (m_Threads.Count > 0)
                 {
-                    ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port,ctlRole.Server, ctlPolarity.RW);
+                    ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port,ctlRole.Client, ctlPolarity.RW);
                 }
                 m_Threads.Add(c);
                 return m_Threads.IndexOf(c);

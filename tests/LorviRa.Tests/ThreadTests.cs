@@ -1,0 +1,89 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using LorviRa;
+using Xunit;
+
+namespace LorviRa.Tests
+{
+    public class ThreadTests
+    {
+        [Fact]
+        public void LoadedAppCountsToTenThroughTheControllerAndThePlugin()
+        {
+            Folders.Lay("example", "KEY example\nNAME Example\nPLUGIN counter\n");
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                DMachine.Load();
+                DMachine.Apps.loadApp("example");
+                Stopwatch watch = Stopwatch.StartNew();
+                while (!output.ToString().Contains("count 10") && watch.Elapsed.TotalSeconds < 30) Thread.Sleep(100);
+                Folders.Unload(DMachine.Apps.Loaded.Single().Value);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            string text = output.ToString();
+            Assert.Contains("counter>\t5\tActrl", text);
+            Assert.Contains("ctrl>\t8\tBcounter", text);
+            Assert.Contains("ctrl>\t7\tcount 9", text);
+            Assert.Contains("counter>\t8\tcount 10", text);
+        }
+
+        [Fact]
+        public void PluginWithMaxInstancesOneListedTwiceStartsOnce()
+        {
+            Folders.Lay("twice", "KEY twice\nPLUGIN counter\nPLUGIN counter\n");
+            DMachine.Load();
+            DMachine.Apps.loadApp("twice");
+            clsApp app = DMachine.Apps.Loaded.Single().Value;
+            int threads = ((colThreader)app.Threads).Count();
+            Folders.Unload(app);
+            Assert.Equal(2, threads);
+            Assert.Equal(1, app.Plugins.Available.Single().Value.Instances);
+        }
+
+        [Fact]
+        public void ConsoleMessagesGrowByTenAndRollTheOldestOutAtTheCap()
+        {
+            clsApp app = new clsApp(new clsAppHeader());
+            Folders.Unload(app);
+            for (int i = 0; i < 11; i++) app.ConsoleMessage("<" + i + ">");
+            Assert.Contains("CMT_info<10>", app.ConsoleMessages());
+            Assert.Contains("<0>", app.ConsoleMessages());
+            for (int i = 11; i < 9991; i++) app.ConsoleMessage("<" + i + ">");
+            string text = app.ConsoleMessages();
+            Assert.DoesNotContain("<0>", text);
+            Assert.StartsWith("CMT_info<1>", text);
+            Assert.Contains("<9990>", text);
+        }
+
+        [Fact]
+        public void BufferOutEscapesWhatBufferInRestores()
+        {
+            string raw = "a" + (char)181 + "b" + (char)180 + "c" + (char)180 + (char)81;
+            string escaped = clsLink.BufferOut(raw);
+            Assert.DoesNotContain((char)181, escaped);
+            Assert.Equal(raw, clsLink.BufferIn(escaped));
+        }
+
+        [Fact]
+        public void ParamsFindTheLatestOfARepeatedName()
+        {
+            clsThreadParams p = new clsThreadParams();
+            p.paramAdd("a", 1);
+            p.paramAdd("b", 2);
+            p.paramAdd("a", 3);
+            Assert.Equal(2, p.paramGetIndex("a"));
+            Assert.Equal(3, p["a"].Value);
+            Assert.Equal(-1, p.paramRemove("missing"));
+            Assert.Equal(3, p.paramCount());
+        }
+    }
+}
