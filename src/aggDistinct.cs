@@ -22,7 +22,7 @@ namespace LorviRa
             return null;
         }
 
-        public object SingleValue(ctcDirection bDirection, ref object dBaseVal, ref colWeightedList cCol, ref bool bFlag)
+        public override object SingleValue(ctcDirection bDirection, object dBaseVal, ref colWeightedList cCol, ref bool bFlag)
         {
             // Each value reaching this aggregation counts as one, whatever it is, so the sum built
             // by Combine is a count of the values seen.

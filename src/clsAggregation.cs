@@ -51,8 +51,8 @@ namespace LorviRa
 				return SingleValue(bDirection, dBaseVal, ref cCol, ref bFlag);
 		}
 		/// <summary>
-		/// The base passes the base value through unchanged; the one-argument SingleValue methods
-		/// in the subclasses take it by ref and so do not override this one.
+		/// The base passes the base value through unchanged; the SingleValue methods of the
+		/// subclasses that take it by ref do the same, and aggDistinct overrides this one.
 		/// </summary>
 		public virtual object SingleValue(ctcDirection bDirection, object dBaseVal, ref colWeightedList cCol, ref bool bFlag)
 		{

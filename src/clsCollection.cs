@@ -118,9 +118,8 @@ namespace LorviRa
         }
         public int Count { get { return this.InnerList.Count; } }
         /// <summary>
-        /// First matches the stored entry itself or its key against the identifier's text; only if
-        /// no key matches is the identifier read as a position. Convert.ToInt32 throws for text
-        /// that is not a number.
+        /// Like the VB collection: a string is a key and a number a position, counted from 1; the
+        /// stored entry itself also matches.
         /// </summary>
         private int GetIndex(object Ident)
         {
@@ -131,12 +130,12 @@ namespace LorviRa
                 {
                     c = this.InnerList[i];
                     if (c==Ident) { return i; }
-                    if (((KeyValuePair<string,object >)c).Key == Convert.ToString(Ident)) { return i; }
+                    if (Ident is string && ((KeyValuePair<string,object >)c).Key == (string)Ident) { return i; }
                 }
                 for (int i = 0; i < this.InnerList.Count; i++)
                 {
                     c = this.InnerList[i];
-                    if (i == Convert.ToInt32(Ident)) { return i; }
+                    if (!(Ident is string) && i + 1 == Convert.ToInt32(Ident)) { return i; }
                 }
             }
             return -1;
@@ -177,13 +176,13 @@ namespace LorviRa
             for (int i = this.InnerList.Count - 1; i >= 0; i--)
             {
                 c = this.InnerList[i];
-                if (i == Index)
+                if (i + 1 == Index)
                 {
                     this.InnerList.Remove(c);
                 }
             }
         }
-        public KeyValuePair<string,object> this[int index] { get { return (KeyValuePair<string, object>)this.InnerList[index]; } }
+        public KeyValuePair<string,object> this[int index] { get { return (KeyValuePair<string, object>)this.InnerList[index - 1]; } }
         /// <summary>
         /// An unknown key gives -1 and the indexer throws.
         /// </summary>

@@ -240,7 +240,7 @@ namespace LorviRa
             int i;
             object tN1 = null;
             object tN2 = null;
-            object tN3 = 0;
+            object tN3 = 0d;
             colWeightedList tCol = null;
             bool flg = false;
             aggregationPos(ref iStart);
@@ -261,8 +261,8 @@ namespace LorviRa
                 {
                     if (m_List.Count > 0)
                     {
+                        // END is position Count, the newest value, so both ends are walked.
                         i = iStart;
-                        if (iDir == ctcDirection.Backward) i--;
                         tN1 = aAgg.Base(iDir, ref tCol, ref flg);
                         do
                         {
@@ -286,7 +286,7 @@ namespace LorviRa
                             }
                             if (tN2 != null) aAgg.Combine(iDir, ref tN1, ref tN2, ref tN3, ref tCol, ref flg);
                             if (iDir == ctcDirection.Backward) i--; else i++;
-                        } while (!(((iDir == ctcDirection.Backward && i < iEnd) || iDir == ctcDirection.Forward && i >= iEnd)));
+                        } while (!(((iDir == ctcDirection.Backward && i < iEnd) || iDir == ctcDirection.Forward && i > iEnd)));
                         // Finish runs once after all entries, which matters for aggregations such
                         // as the median that only gather values in Combine.
                         aAgg.Finish(iDir, ref tN1, ref tN2, ref tN3, ref tCol, ref flg);

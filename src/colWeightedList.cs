@@ -95,6 +95,14 @@ namespace LorviRa
         {
             c.Clear();
         }
+        /// <summary>
+        /// The collection holds its entries as objects; this walks them as weighted values.
+        /// </summary>
+        private IEnumerable<KeyValuePair<string, colWeightedList.clsWeightedValue>> Entries()
+        {
+            foreach (KeyValuePair<string, object> item in c)
+                yield return new KeyValuePair<string, colWeightedList.clsWeightedValue>(item.Key, (colWeightedList.clsWeightedValue)item.Value);
+        }
         public void Divide(double value)
         {
             Divide(value, 1);
@@ -319,7 +327,7 @@ namespace LorviRa
                 // values are handled.
                 bool first = false;
 
-                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in c)
+                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in Entries())
                 {
                     // A new maximum throws away the ties gathered so far.
                     if ((double)item.Value.value > highest || !first)
@@ -369,7 +377,7 @@ namespace LorviRa
                 double lowest = 0;
                 bool first = false;
 
-                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in c)
+                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in Entries())
                 {
                     if ((double)item.Value.value < lowest || !first)
                     {
@@ -440,7 +448,7 @@ namespace LorviRa
                 else
                 {
                     returnvalue = new object[1];
-                    returnvalue[0] = (double)((colWeightedList.clsWeightedValue)c[((double)mid + 0.5) / 1].Value).value;
+                    returnvalue[0] = (double)((colWeightedList.clsWeightedValue)c[mid + 1.0].Value).value;
                 }
             }
             return returnvalue;
@@ -462,7 +470,7 @@ namespace LorviRa
                 // becomes the starting maximum.
                 colWeightedList.clsWeightedValue highest = new colWeightedList.clsWeightedValue(null, null);
 
-                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in c)
+                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in Entries())
                 {
                     if (highest.weight == null || (double)item.Value.weight > (double)highest.weight)
                     {
@@ -511,7 +519,7 @@ namespace LorviRa
             {
                 colWeightedList.clsWeightedValue lowest = new colWeightedList.clsWeightedValue(null, null);
 
-                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in c)
+                foreach (System.Collections.Generic.KeyValuePair<string, colWeightedList.clsWeightedValue> item in Entries())
                 {
                     if (lowest.weight == null || (double)item.Value.weight < (double)lowest.weight)
                     {
@@ -581,7 +589,7 @@ namespace LorviRa
                 else
                 {
                     returnvalue = new object[1];
-                    returnvalue[0] = (double)((colWeightedList.clsWeightedValue)c[((double)mid + 0.5) / 1].Value).value;
+                    returnvalue[0] = (double)((colWeightedList.clsWeightedValue)c[mid + 1.0].Value).value;
                 }
             }
             return returnvalue;
@@ -644,7 +652,7 @@ namespace LorviRa
                 else
                 {
                     returnvalue = new object[1];
-                    returnvalue[0] = (double)((colWeightedList.clsWeightedValue)tmp[((double)mid + 0.5) / 1].Value).value;
+                    returnvalue[0] = (double)((colWeightedList.clsWeightedValue)tmp[mid + 1.0].Value).value;
                 }
                 tmp.Clear();
                 tmp = null;
