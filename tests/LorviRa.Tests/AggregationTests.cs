@@ -8,7 +8,7 @@ namespace LorviRa.Tests
     {
         static object Aggregate(string query, params double[] values)
         {
-            if (DMachine.Aggregations == null) DMachine.Load();
+            if (DMachine.Aggregations == null) { Folders.Lay(); DMachine.Load(); }
             clsTimeCalc tc = new clsTimeCalc();
             foreach (double v in values) tc.Queue(v);
             return tc.AggregateFromQuery(query);
@@ -69,6 +69,7 @@ namespace LorviRa.Tests
         [Fact]
         public void RevolvingCalculationKeepsTheLastFiveValues()
         {
+            Folders.Lay();
             DMachine.Load();
             clsTimeCalc tc = new clsTimeCalc("diminsions={[array]:revolving:5:nothing:sum:sum:sum:sum:sum}{[value]:revolving:nothing:sum:sum:sum:sum:sum} autoqueue");
             for (int i = 1; i <= 7; i++) tc.Queue((double)i);

@@ -52,6 +52,8 @@ namespace LorviRa.Tests
         [Fact]
         public void ConsoleMessagesGrowByTenAndRollTheOldestOutAtTheCap()
         {
+            Folders.Lay();
+            DMachine.Load();
             clsApp app = new clsApp(new clsAppHeader());
             Folders.Unload(app);
             for (int i = 0; i < 11; i++) app.ConsoleMessage("<" + i + ">");
