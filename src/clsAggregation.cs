@@ -131,10 +131,8 @@ namespace LorviRa
 				}
 			} else {
 				if (Value2 == null) {
-					// A null input still raises the count, so it lowers the mean: 4 and null give
-					// a sum of 4 over 2, so 2.
+					// A null input leaves the sum and the count as they are: 4 and null give 4.
 					Value1 = (double)Value1;
-					Value3 = (double)Value3 + 1;
 				} else {
 					Value1 = (double)Value1 + (double)Value2;
 					Value3 = (double)Value3 + 1;

@@ -178,7 +178,7 @@ namespace LorviRa
                 c = this.InnerList[i];
                 if (i + 1 == Index)
                 {
-                    this.InnerList.Remove(c);
+                    this.InnerList.RemoveAt(i);
                 }
             }
         }

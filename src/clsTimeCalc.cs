@@ -211,7 +211,7 @@ namespace LorviRa
 
         /// <summary>
         /// Turns the -2 and -1 markers into real positions: BEG is 0 and END is the list count. Any
-        /// other value outside 0..Count becomes 0.
+        /// other value outside 0..Count, or any value without a list, becomes 0.
         /// </summary>
         private void aggregationPos(ref int pos)
         {
@@ -232,7 +232,7 @@ namespace LorviRa
             }
             else
             {
-                if (pos < 0 | pos > m_List.Count) pos = 0;
+                if (pos < 0 || m_List == null || pos > m_List.Count) pos = 0;
             }
         }
         private object aggregationItr(clsAggregation aAgg, string sQuery, int iStart, int iEnd, int iDepth)
@@ -323,6 +323,9 @@ namespace LorviRa
         public void Clear()
         {
             if (m_List != null) m_List.Clear();
+            // Without its list an Auto calculation holds at most its single value, a List one none.
+            if (m_Type == ctcType.Auto && m_Count > 0) m_Count = 0;
+            if (m_Type == ctcType.List) m_Count = -1;
         }
 
         /// <summary>
@@ -447,6 +450,7 @@ namespace LorviRa
                     tAns = m_SingleValue;
                     m_SingleValue = value;
                     m_WithSingle = true;
+                    m_Count = 0;
                 }
                 else if (m_Type == ctcType.List)
                 {
@@ -455,6 +459,7 @@ namespace LorviRa
                     if ((m_Count <= m_MaxCount) | (m_MaxCount < 0))
                     {
                         m_List.Add(new clsTimeCalc(value));
+                        m_Count++;
                         tAns = null;
                     }
                     else
@@ -656,8 +661,8 @@ namespace LorviRa
             if (bRemoveDiminsion) sCS = dimS;
         }
         /// <summary>
-        /// Reads key:flags:[max count]:base value:aggregation. The max count is read only when
-        /// there are more than eight parts.
+        /// Reads key:flags:[max count]:base value:aggregation, where the aggregation may be followed
+        /// by four more; the max count is there with five parts or more than eight.
         /// </summary>
         private void ParseMs(string tS,clsTimeCalc mOf)
         {
@@ -689,7 +694,7 @@ namespace LorviRa
                         break;
                 }
             }
-            if (tS1.Length > 8)
+            if (tS1.Length == 5 || tS1.Length > 8)
             {
                 i++;
                 mOf.m_MaxCount = Convert.ToInt32(tS1[i]);                
@@ -729,9 +734,8 @@ namespace LorviRa
             }while(!(i<0));
             if (m_LevelsBelow < 1)
             {
-                // [T] marks a single value of zero. The cast to double throws when the value is
-                // null or a long.
-                rAns = "$" + m_Key + "{" +(((double)m_SingleValue == 0)?"[T]":"[F]")+ (m_WithSingle?m_SingleValue.ToString():"Nothing") + "}";
+                // [T] marks a single value of zero; null reads as zero and shows as Nothing.
+                rAns = "$" + m_Key + "{" +((Convert.ToDouble(m_SingleValue) == 0)?"[T]":"[F]")+ ((m_WithSingle && m_SingleValue != null)?m_SingleValue.ToString():"Nothing") + "}";
             }
             else
             {

@@ -80,6 +80,19 @@ namespace LorviRa.Tests
         }
 
         [Fact]
+        public void RevolvingSpecWithFivePartsKeepsItsMaxCountAndShowsEmptyAndWholeLeaves()
+        {
+            DMachine.Load();
+            clsTimeCalc tc = new clsTimeCalc("diminsions={[array]:revolving:3:nothing:sum}{[value]:revolving:nothing:sum} autoqueue");
+            tc.Queue(1d);
+            Assert.Contains("{[T]Nothing}", tc.DisplayStructure());
+            for (int i = 2; i <= 5; i++) tc.Queue((double)i);
+            Assert.Equal(12d, tc.AggregateFromQuery("{SUM:beg:end:complete}"));
+            Assert.Equal(9d, tc.AggregateFromQuery("{SUM:1:3:complete}"));
+            Assert.Contains("{[T]0}", new clsTimeCalc("diminsions={[array]:revolving:2:0:sum}{[value]:revolving:0:sum}").DisplayStructure());
+        }
+
+        [Fact]
         public void DeQueueReturnsTheOldestFirst()
         {
             clsTimeCalc tc = new clsTimeCalc();
@@ -88,6 +101,37 @@ namespace LorviRa.Tests
             tc.Queue(3d);
             Assert.Equal(new object[] { 1d, 2d, 3d, null }, new[] { tc.DeQueue(), tc.DeQueue(), tc.DeQueue(), tc.DeQueue() });
             Assert.Equal(0, tc.Count);
+            tc.Queue(4d);
+            tc.Queue(5d);
+            tc.Queue(6d);
+            tc.Clear();
+            Assert.Equal(new object[] { 4d, null }, new[] { tc.DeQueue(), tc.DeQueue() });
+        }
+
+        [Fact]
+        public void SingleAndListCalculationsCountWhatTheyHold()
+        {
+            DMachine.Load();
+            Assert.Equal(5d, new clsTimeCalc(5d, ctcType.Single).AggregateFromQuery("{SUM:beg:end:complete}"));
+            clsTimeCalc list = new clsTimeCalc(ctcType.List);
+            list.MaxCount = 2;
+            for (int i = 1; i <= 10; i++) list.Queue((double)i);
+            Assert.Equal(4, list.Count);
+            Assert.Equal(4, list.List.Count);
+            Assert.Equal(1d, list.DeQueue());
+        }
+
+        [Fact]
+        public void MeanSkipsAMissingValue()
+        {
+            aggMean mean = new aggMean();
+            colWeightedList col = null;
+            bool flag = false;
+            object sum = null, count = 0d, four = 4d, missing = null;
+            mean.Combine(ctcDirection.Forward, ref sum, ref four, ref count, ref col, ref flag);
+            mean.Combine(ctcDirection.Forward, ref sum, ref missing, ref count, ref col, ref flag);
+            mean.Finish(ctcDirection.Forward, ref sum, ref missing, ref count, ref col, ref flag);
+            Assert.Equal(4d, sum);
         }
     }
 }
