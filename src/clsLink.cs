@@ -44,8 +44,8 @@ namespace LorviRa
             get { return m_MaxPending; }
             set { 
                 m_MaxPending = value;
-                m_Sock.Disconnect(true);
-                m_Sock.Listen(value);
+                if (m_Sock.Connected) m_Sock.Disconnect(true);
+                if (m_Sock.IsBound) m_Sock.Listen(value);
             } 
         }
         public ctlState State { get { return m_State; } }
@@ -83,6 +83,8 @@ namespace LorviRa
             {
                 if (m_Sock == null) { return false; }
                 if (m_Sock.IsBound == false) { return false; }
+                // Accept only a client that is waiting, so the timer tick never blocks.
+                if (!m_Sock.Poll(0, SelectMode.SelectRead)) { return false; }
                 s = m_Sock.Accept();
                 if (s != null)
                 {
@@ -202,8 +204,10 @@ namespace LorviRa
                 }
                 return count;
             }
-            catch (Exception)
+            catch (Exception err)
             {
+                Err = err;
+                m_State = ctlState.Error;
                 return 0;
             }
         }
@@ -257,6 +261,8 @@ namespace LorviRa
             catch (Exception err)
             {
                 Console.WriteLine(t.Name + " ERROR: " + err.Message);
+                Err = err;
+                m_State = ctlState.Error;
             }
             try
             {
@@ -280,7 +286,7 @@ namespace LorviRa
                 string sMsg = "";
                 while (PerformWriteParseM(ref sMsg))
                 {
-                    m_SBuff.Append(sMsg);
+                    m_SBuff.Append(BufferOut(sMsg));
                     m_SBuff.Append( Convert.ToChar(LM_ENDER) );
                     hReturn++;
                 }
@@ -364,7 +370,8 @@ namespace LorviRa
         /// Sets an interval timer that is: 
         /// Enabled, not AutoReset (it is restarted after each step) and started,
         /// so that ThreadExec runs again once the interval has elapsed.
-        /// The interval is set during construction with accessor Interval.
+        /// The interval is set during construction with accessor Interval, and CalculateInterval
+        /// changes it between steps.
         /// </summary>
         private void MyRun()
         {
@@ -373,6 +380,7 @@ namespace LorviRa
                 tmr = new System.Timers.Timer(m_Interval);
                 tmr.Elapsed += new ElapsedEventHandler(tmr_Elapsed);
             }
+            tmr.Interval = m_Interval;
             tmr.AutoReset = false;
             tmr.Enabled = true;
             tmr.Start();
@@ -388,18 +396,18 @@ namespace LorviRa
             dActions = (double)m_TC.AggregateFromQuery("{RUNNINGAVERAGE:beg:end:complete}");
             if (dActions > 1)
             {
-                
-                if (m_Interval < m_IntervalHigh)
+                // Busy: wait less, down to IntervalHigh.
+                if (m_Interval > m_IntervalHigh)
                 {
-                    m_Interval += m_IntervalQuanta;
+                    m_Interval -= m_IntervalQuanta;
                 }
             }
             else if (dActions < .5)
             {
-                
-                if (m_Interval > m_IntervalLow)
+                // Idle: wait more, up to IntervalLow.
+                if (m_Interval < m_IntervalLow)
                 {
-                    m_Interval -= m_IntervalQuanta;
+                    m_Interval += m_IntervalQuanta;
                 }
             }
             else
@@ -485,6 +493,7 @@ namespace LorviRa
                 {
                     case ctlStartAction.Accept:
                         Console.WriteLine(t.Name + " Accepting: " + ptSock.RemoteEndPoint.ToString());
+                        m_Sock.Close();
                         m_Sock = ptSock;
                         if (m_Greeting.Length > 0) MessagesOut.Enqueue( m_Greeting );
                         break;
@@ -790,7 +799,7 @@ namespace LorviRa
             m_UniqueID = DateTime.Now.Ticks.ToString();
             m_Sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             m_StartAction = ctlStartAction.Connect;
-            ptIPEP = new IPEndPoint(modNetworking.LocalNonLoopbackIP(), port);
+            ptIPEP = new IPEndPoint(Array.Find(Dns.GetHostAddresses(hostname), a => a.AddressFamily == AddressFamily.InterNetwork), port);
 
             MyNew(ref parent, role, polarity);
         }

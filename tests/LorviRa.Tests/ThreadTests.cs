@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using LorviRa;
 using Xunit;
@@ -16,24 +18,31 @@ namespace LorviRa.Tests
             Folders.Lay("example", "KEY example\nNAME Example\nPLUGIN counter\n");
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(output));
+            TextWriter writer = TextWriter.Synchronized(output);
+            Console.SetOut(writer);
             try
             {
                 DMachine.Load();
                 DMachine.Apps.loadApp("example");
                 Stopwatch watch = Stopwatch.StartNew();
-                while (!output.ToString().Contains("count 10") && watch.Elapsed.TotalSeconds < 30) Thread.Sleep(100);
+                // The synchronized writer locks itself while it writes, so the text is read under that lock.
+                while (!Read(writer, output).Contains("count 10") && watch.Elapsed.TotalSeconds < 30) Thread.Sleep(100);
                 Folders.Unload(DMachine.Apps.Loaded.Single().Value);
             }
             finally
             {
                 Console.SetOut(console);
             }
-            string text = output.ToString();
+            string text = Read(writer, output);
             Assert.Contains("counter>\t5\tActrl", text);
             Assert.Contains("ctrl>\t8\tBcounter", text);
             Assert.Contains("ctrl>\t7\tcount 9", text);
             Assert.Contains("counter>\t8\tcount 10", text);
+        }
+
+        static string Read(TextWriter writer, StringWriter output)
+        {
+            lock (writer) return output.ToString();
         }
 
         [Fact]
@@ -64,6 +73,33 @@ namespace LorviRa.Tests
             Assert.DoesNotContain("<0>", text);
             Assert.StartsWith("CMT_info<1>", text);
             Assert.Contains("<9990>", text);
+        }
+
+        [Fact]
+        public void LinkCarriesAnEnderToTheNamedHostAndItsListenerShutsDown()
+        {
+            Folders.Lay();
+            DMachine.Load();
+            clsLinker linker = new clsLinker(IPAddress.Loopback, 3250);
+            try
+            {
+                clsLink listener = (clsLink)linker.Links[0];
+                linker.linkAdd("localhost", 3250, ctlRole.Client, ctlPolarity.RW);
+                string raw = "a" + (char)181 + "b";
+                linker.Links[1].MessagesOut.Enqueue(raw);
+                Stopwatch watch = Stopwatch.StartNew();
+                while (!(linker.Links.Count > 2 && linker.Links[2].MessagesIn.Count > 0) && watch.Elapsed.TotalSeconds < 10) Thread.Sleep(100);
+                Assert.Equal(raw, linker.Links[2].MessagesIn.Dequeue());
+                listener.MaxPending = 5;
+                using (TcpClient client = new TcpClient()) client.Connect(IPAddress.Loopback, 3250);
+                listener.Shutdown();
+                while (listener.State != ctlState.Finish && watch.Elapsed.TotalSeconds < 15) Thread.Sleep(100);
+                Assert.Equal(ctlState.Finish, listener.State);
+            }
+            finally
+            {
+                linker.linkClear();
+            }
         }
 
         [Fact]
