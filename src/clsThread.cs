@@ -151,10 +151,8 @@ namespace LorviRa
 			m_Params = new clsThreadParams();
 
 			//Setup the thread with which to run the Plugin, and override Main()
+			//It is started by colThreader.Add, once a subclass's constructor has run too.
 			m_Thread = new Thread(new ThreadStart(Main));
-
-			//Lastly, start it.
-			this.Start();
 		}
 
 		/// <summary>
@@ -183,10 +181,8 @@ namespace LorviRa
 			m_Params = new clsThreadParams();
 
 			//Setup the thread with which to run the Plugin, and override Main()
+			//It is started by colThreader.Add, once a subclass's constructor has run too.
 			m_Thread = new Thread(new ThreadStart(Main));
-
-			//Lastly, start it.
-			this.Start();
 		}
 
 		/// <summary>
@@ -208,8 +204,6 @@ namespace LorviRa
 			m_Params = new clsThreadParams();
 
 			m_Thread = new Thread(new ThreadStart(Main));
-
-			this.Start();
 		}
 		public clsThread(ref IcolThreader p, string sName, int port, string sGreeting)
 			: this(p, sName, port, sGreeting)

@@ -51,12 +51,12 @@ namespace LorviRa
 
             foreach (string sText in sContents)
             {
-                // An empty line is skipped. A line that is only a keyword, with no space after it,
-                // makes sLine[1] throw IndexOutOfRangeException.
+                // An empty line is skipped. A line that is only a keyword has an empty value.
                 if (sText.Length > 0)
                 {
                     //split into key and value pairs
                     sLine = sText.Split(charSeparators, 2);
+                    if (sLine.Length < 2) sLine = new string[] { sLine[0], "" };
 
                     //read the definition
                     switch (sLine[0].ToUpper())
@@ -82,7 +82,7 @@ namespace LorviRa
                             break;
                         case "MAXINSTANCES":
                             // A value that is not a number makes Convert.ToInt32 throw a
-                            // FormatException, and the whole file is then dropped.
+                            // FormatException, and populateAvailable then drops the whole file.
                             maxInstances = Convert.ToInt32(sLine[1]);
                             break;
                         case "AUTOSTART":
@@ -213,7 +213,14 @@ namespace LorviRa
             foreach (var loopVarfN in sFiles)
             {
                 var fN = loopVarfN;
-                addAvailable(fN);
+                try
+                {
+                    addAvailable(fN);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("APP \"" + fN + "\" ERROR: " + e.Message);
+                }
             }
         }
 

@@ -16,12 +16,12 @@ namespace LorviRa
 		/// </summary>
 		public clsApp App;
 		private List<KeyValuePair<string, IclsPluginHeader>> m_Available;
-		private List<KeyValuePair<string, IPluginThread>> m_Loaded;
+		private List<KeyValuePair<string, trdDynamic>> m_Loaded;
 
 		//~~~~~ PROPERTIES
 		public List<KeyValuePair<string, IclsPluginHeader>> Available
 		{ get { return m_Available; } }
-		public List<KeyValuePair<string, IPluginThread>> Loaded
+		public List<KeyValuePair<string, trdDynamic>> Loaded
 		{ get { return m_Loaded; } }
 
 		//~~~~~ SUBROUTINES
@@ -138,8 +138,11 @@ namespace LorviRa
 
 			foreach (string file in sFilenames)
 			{
-				//call indexer
-				addAvailable(file);
+				//call indexer; a file that is no plugin is skipped
+				try
+				{ addAvailable(file); }
+				catch (Exception e)
+				{ Console.WriteLine("PLUGIN FILE \"" + file + "\" ERROR: " + e.Message); }
 			}
 		}
 
@@ -171,15 +174,17 @@ namespace LorviRa
 						{	//Sharp-type threads don't loop, so they won't gobble-up server processing-time, but only occupy a fractional amount of RAM.
 							//Therefore they are initialized now, but started later when the thread-control object gets to them in the wait-queue.
 							lConstruct = new trdDynamic(m_Available[i].Value, ref App.Threads);
-							App.Threads.Add(ref lConstruct);
+							if (App.Threads.Add(ref lConstruct) < 0) return false;
 							m_Available[i].Value.Instances += 1;
+							m_Loaded.Add(new KeyValuePair<string, trdDynamic>(sKey, (trdDynamic)lConstruct));
 						}
 						else if (m_Available[i].Value.PluginType == ePluginType.Synchronous)
 						{	//Liteware are thread-similar plugins though that are non-threaded, they are thread-similar because they only process information using lock-free and static methods.
 							//These classes are much like libraries of support-functions written to help the main threads access and manage their data.
 							lConstruct = new trdDynamic(m_Available[i].Value, ref App.Threads);
-							App.Threads.Add(ref lConstruct);
+							if (App.Threads.Add(ref lConstruct) < 0) return false;
 							m_Available[i].Value.Instances += 1;
+							m_Loaded.Add(new KeyValuePair<string, trdDynamic>(sKey, (trdDynamic)lConstruct));
 						}
 						else if (m_Available[i].Value.PluginType == ePluginType.Passive)
 						{
@@ -269,7 +274,7 @@ namespace LorviRa
 			// The loaded list is keyed by string while the decrement looks up the Value's own Key.
 			App = pApp;
 			m_Available = new List<KeyValuePair<string, IclsPluginHeader>>();
-			m_Loaded = new List<KeyValuePair<string, IPluginThread>>();
+			m_Loaded = new List<KeyValuePair<string, trdDynamic>>();
 		}
 
 		//~~~~~ DECONSTRUCTOR

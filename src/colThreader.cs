@@ -29,12 +29,15 @@ namespace LorviRa
                     ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port, ctlRole.Client, ctlPolarity.RW);
                 }
                 m_Threads.Add(c);
+                // Started only now that it is whole and linked.
+                nT.Start();
                 // Returns the new position, or -1 if anything above threw, in which case the
-                // thread may already hold this collection as its parent.
+                // thread may already hold this collection as its parent and is not started.
                 return m_Threads.IndexOf(c);
             }
             catch (Exception e)
             {
+                Console.WriteLine("THREAD \"" + nT.Name + "\" ERROR: " + e.Message);
                 return -1;
             }
         }
@@ -50,6 +53,7 @@ namespace LorviRa
                     ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port,ctlRole.Client, ctlPolarity.RW);
                 }
                 m_Threads.Add(c);
+                c.Value.Start();
                 return m_Threads.IndexOf(c);
             }
             catch (Exception e)

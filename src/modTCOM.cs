@@ -61,6 +61,7 @@ namespace LorviRa.modTCOM
 		string Name { get; }
 		int Port { get; }
 		List<IclsLink> Links { get; }
+		void Start();
 		void Stop();
 		ThreadState State();
 	}

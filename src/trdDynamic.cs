@@ -13,18 +13,25 @@ namespace LorviRa
         { }
 
         public modTCOM.IclsPluginHeader Assembly { get { return m_Assembly; } }
+        public string Key { get { return m_Assembly.Key; } }
+        /// <summary>
+        /// Unloads the plugin through the states: Stopping kills it, Killing waits until it is done.
+        /// </summary>
+        public void Kill()
+        { OpState = ctOpState.Stopping; }
         private void DynKill()
         {
+            // In the Killing state the plugin is kept, so that state can wait for DoneKill.
             if (m_DynObj != null)
             {
                 m_DynObj.Kill();
-                m_DynObj = null;
+                if (OpState != ctOpState.Killing) m_DynObj = null;
             }
             if (m_Asm != null)
             {
                 m_Asm = null;
             }
-            OpState = ctOpState.Stopped;
+            if (OpState != ctOpState.Killing) OpState = ctOpState.Stopped;
         }
         private void DynSpawn()
         {
@@ -39,6 +46,7 @@ namespace LorviRa
             catch (Exception ex)
             {
                 Console.WriteLine(m_Assembly.Key + ">\tUnable to spawn: " + ex.Message);
+                OpState = ctOpState.Error;
             }
         }
 

@@ -62,7 +62,7 @@ namespace LorviRa.Tests
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "full.app"), "key full\nName Full App\nAPPGROUP Tools\nICON cog.png\nDESCRIPTION does it all\n\nPLUGIN a\nPLUGIN b c\nMAXINSTANCES 3\nAUTOSTART 2\n");
-            File.WriteAllText(Path.Combine(dir, "bare.app"), "UNKNOWNFIELD x\n");
+            File.WriteAllText(Path.Combine(dir, "bare.app"), "UNKNOWNFIELD x\nDESCRIPTION\n");
             colApps apps = new colApps();
             apps.populateAvailable(dir + Path.DirectorySeparatorChar);
 
@@ -75,6 +75,18 @@ namespace LorviRa.Tests
             Assert.Equal(new object[] { "unknown", "unknown", "Generic", "application.png", "", 0, 0 },
                 new object[] { bare.Key, bare.Name, bare.AppGroup, bare.Icon, bare.Description, bare.MaxInstances, bare.AutoStart });
             Assert.Empty(bare.Plugins);
+        }
+
+        [Fact]
+        public void PluginFolderSkipsAFileThatIsNoAssembly()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "native.dll"), "not an assembly");
+            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "CounterPlugin.dll"), Path.Combine(dir, "CounterPlugin.dll"));
+            colPlugins plugins = new colPlugins();
+            plugins.populateAvailable(dir + Path.DirectorySeparatorChar);
+            Assert.Equal("counter", plugins.Available.Single().Key);
         }
     }
 }

@@ -53,9 +53,53 @@ namespace LorviRa.Tests
             DMachine.Apps.loadApp("twice");
             clsApp app = DMachine.Apps.Loaded.Single().Value;
             int threads = ((colThreader)app.Threads).Count();
+            Assert.Equal(1, app.Plugins.Available.Single().Value.Instances);
+            trdDynamic plugin = app.Plugins.Loaded.Single().Value;
+            app.Plugins.clearLoaded();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (plugin.OpState != ctOpState.Stopped && watch.Elapsed.TotalSeconds < 10) Thread.Sleep(100);
             Folders.Unload(app);
             Assert.Equal(2, threads);
-            Assert.Equal(1, app.Plugins.Available.Single().Value.Instances);
+            Assert.Equal(ctOpState.Stopped, plugin.OpState);
+            Assert.Equal(0, app.Plugins.Available.Single().Value.Instances);
+            Assert.Empty(app.Plugins.Loaded);
+        }
+
+        class trdProbe : clsThread
+        {
+            public string Seen;
+            string m_Set;
+            public trdProbe() : base("probe", 3250, "")
+            {
+                Thread.Sleep(300);
+                m_Set = "set";
+            }
+            public override void Main()
+            { Seen = m_Set; }
+        }
+
+        [Fact]
+        public void ThreadsStartOnceWholeAndAPluginThatFailsToLoadStops()
+        {
+            Folders.Lay();
+            DMachine.Load();
+            modTCOM.IcolThreader threads = new colThreader();
+            trdProbe probe = new trdProbe();
+            modTCOM.IclsThread t = probe;
+            threads.Add(ref t);
+            Stopwatch watch = Stopwatch.StartNew();
+            while (probe.Seen == null && watch.Elapsed.TotalSeconds < 5) Thread.Sleep(100);
+            probe.linkClear();
+            Assert.Equal("set", probe.Seen);
+
+            threads = new colThreader();
+            trdDynamic missing = new trdDynamic(new clsPluginHeader("missing.dll", "Missing", "missing", "Generic", "application.png", "Plugin", "", 1, false, ePluginType.Active, 3251), ref threads);
+            t = missing;
+            threads.Add(ref t);
+            while (missing.OpState != ctOpState.Stopped && watch.Elapsed.TotalSeconds < 10) Thread.Sleep(100);
+            threads.Clear();
+            missing.linkClear();
+            Assert.Equal(ctOpState.Stopped, missing.OpState);
         }
 
         [Fact]
