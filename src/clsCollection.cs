@@ -172,10 +172,8 @@ namespace LorviRa
         }
         public void Remove(int Index)
         {
-            object c;
             for (int i = this.InnerList.Count - 1; i >= 0; i--)
             {
-                c = this.InnerList[i];
                 if (i + 1 == Index)
                 {
                     this.InnerList.RemoveAt(i);

@@ -247,7 +247,7 @@ namespace LorviRa
 		private void removeLoaded(int index)
 		{
 			//Decrement the number of running instances of the same Plugin
-			string k =  m_Loaded[index].Value.Key;
+			string k =  m_Loaded[index].Value.Assembly.Key;
 			IclsPluginHeader lResetCount = m_Available[indexAvailable(k)].Value;
 			lResetCount.Instances -= 1;
 

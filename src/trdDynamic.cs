@@ -13,7 +13,6 @@ namespace LorviRa
         { }
 
         public modTCOM.IclsPluginHeader Assembly { get { return m_Assembly; } }
-        public string Key { get { return m_Assembly.Key; } }
         /// <summary>
         /// Unloads the plugin through the states: Stopping kills it, Killing waits until it is done.
         /// </summary>
