@@ -128,7 +128,7 @@ namespace LorviRa.Tests
             try
             {
                 clsLink listener = (clsLink)linker.Links[0];
-                linker.linkAdd("localhost", 3250, ctlRole.Client, ctlPolarity.RW);
+                linker.linkAdd(IPAddress.Loopback.ToString(), 3250, ctlRole.Client, ctlPolarity.RW);
                 string raw = "a" + (char)181 + "b";
                 linker.Links[1].MessagesOut.Enqueue(raw);
                 Stopwatch watch = Stopwatch.StartNew();
