@@ -48,18 +48,18 @@ namespace LorviRa
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
             // The least frequent values are averaged. 1, 1, 4, 9 gives (4 + 9) / 2 = 6.5.
-            object[] tmp = cCol.GetLowWeightedValues();
-            if (tmp == null)
+            object[] AntiModes = cCol.GetLowWeightedValues();
+            if (AntiModes == null)
             {
                 Value1 = null;
             }
             else
             {
                 //modal average
-                if (((tmp.Length - 1) > 0))
+                if (((AntiModes.Length - 1) > 0))
                 {
                     Value1 = 0d;
-                    foreach (object v in tmp)
+                    foreach (object v in AntiModes)
                     {
                         // A null entry adds nothing to the sum but still counts in the divisor
                         // below.
@@ -68,12 +68,12 @@ namespace LorviRa
                             Value1 = (double)Value1 + (double)v;
                         }
                     }
-                    Value1 = (double)Value1 / tmp.Length;
+                    Value1 = (double)Value1 / AntiModes.Length;
                 }
                 else
                 {
                     //modal single
-                    Value1 = tmp[0];
+                    Value1 = AntiModes[0];
                 }
             }
             // The list is released here, so Base must run again before the next Combine.

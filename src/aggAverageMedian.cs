@@ -39,21 +39,21 @@ namespace LorviRa
         }
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] Att;
+            object[] Values;
 
             // A null result means no non-null input was collected, and the aggregate then yields
             // null.
-            Att = cCol.GetMidValues();
-            if (Att == null) { Value1 = (null); }
+            Values = cCol.GetMidValues();
+            if (Values == null) { Value1 = (null); }
             else
             {
-                if (Att.Length > 1)
+                if (Values.Length > 1)
                 {
-                    Value1 = (((double)Att[0] + (double)Att[1]) / 2);
+                    Value1 = (((double)Values[0] + (double)Values[1]) / 2);
                 }
                 else
                 {
-                    Value1 = ((double)Att[0]);
+                    Value1 = ((double)Values[0]);
                 }
             }
             // Released after each run, so Base must run again before reuse.

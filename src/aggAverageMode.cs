@@ -50,26 +50,26 @@ namespace LorviRa
         {
             // The values that share the highest weight are the modes. For ties the result is their
             // mean: 2, 2, 5, 5, 7 gives (2 + 5) / 2 = 3.5.
-            object[] tmp = cCol.GetHighWeightedValues();
-            if (tmp == null)
+            object[] Modes = cCol.GetHighWeightedValues();
+            if (Modes == null)
             {
                 Value1 = null;
             }
             else
             {
                 //modal average
-                if ((tmp.Length > 1))
+                if ((Modes.Length > 1))
                 {
                     Value1 = 0d;
-                    foreach (object v in tmp)
+                    foreach (object v in Modes)
                         Value1 = (double)Value1 + (double)v;
 
-                    Value1 = (double)Value1 / tmp.Length;
+                    Value1 = (double)Value1 / Modes.Length;
                 }
                 else
                 {
                     //modal single
-                    Value1 = (double)tmp[0];
+                    Value1 = (double)Modes[0];
                 }
             }
             // The list is released here, so Base must run again before the next Combine.

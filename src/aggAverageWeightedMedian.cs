@@ -39,37 +39,37 @@ namespace LorviRa
         }
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] Att;
+            object[] Values;
 
-            Att = cCol.GetMidValues();
-            if (Att == null) { Value1 = (null); }
+            Values = cCol.GetMidValues();
+            if (Values == null) { Value1 = (null); }
             else
             {
-                if (Att.Length > 1)
+                if (Values.Length > 1)
                 {
-                    object[] Att2;
-                    Att2 = new object[2];
+                    object[] Weights;
+                    Weights = new object[2];
                     // Weights here are occurrence counts; for inputs 2,2,5,7 with middles 2 and 5,
                     // weight 2 beats 1 and the result is 2.
-                    Att2[0] = cCol.GetWeight((double)Att[0]);
-                    Att2[1] = cCol.GetWeight((double)Att[1]);
-                    if ((double)Att2[0] > (double)Att2[1])
+                    Weights[0] = cCol.GetWeight((double)Values[0]);
+                    Weights[1] = cCol.GetWeight((double)Values[1]);
+                    if ((double)Weights[0] > (double)Weights[1])
                     {
-                        Value1 = ((double)Att[0]);
+                        Value1 = ((double)Values[0]);
                     }
-                    else if ((double)Att2[1] > (double)Att2[0])
+                    else if ((double)Weights[1] > (double)Weights[0])
                     {
-                        Value1 = ((double)Att[1]);
+                        Value1 = ((double)Values[1]);
                     }
                     else
                     {
                         // Equal weights fall back to the mean, so middles 3 and 5 give 4.
-                        Value1 = (((double)Att[0] + (double)Att[1]) / 2);
+                        Value1 = (((double)Values[0] + (double)Values[1]) / 2);
                     }
                 }
                 else
                 {
-                    Value1 = ((double)Att[0]);
+                    Value1 = ((double)Values[0]);
                 }
             }
             // The list is cleared and released after each run; Base must build a fresh one before

@@ -49,20 +49,20 @@ namespace LorviRa
         {
             // The values that share the lowest weight form the anti-mode. For ties the largest is
             // taken: 1, 1, 4, 9 gives 9, since 4 and 9 both occur once.
-            object[] tmp = cCol.GetLowWeightedValues();
-            if (tmp == null)
+            object[] AntiModes = cCol.GetLowWeightedValues();
+            if (AntiModes == null)
             {
                 Value1 = null;
             }
             else
             {
                 //modal high value
-                if ((tmp.Length > 1))
+                if ((AntiModes.Length > 1))
                 {
                     // Null marks that no value has been compared yet, so the first value is always
                     // taken.
                     Value1 = null;
-                    foreach (object v in tmp)
+                    foreach (object v in AntiModes)
                     {
 
                         if (Value1 == null)
@@ -79,7 +79,7 @@ namespace LorviRa
                 else
                 {
                     //modal single
-                    Value1 = (double)tmp[0];
+                    Value1 = (double)AntiModes[0];
                 }
             }
             // The list is released here, so Base must run again before the next Combine.

@@ -37,28 +37,28 @@ namespace LorviRa
         }
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] Att;
+            object[] Values;
 
-            Att = cCol.GetMidValues();
-            if (Att == null) { Value1 = (null); }
+            Values = cCol.GetMidValues();
+            if (Values == null) { Value1 = (null); }
             else
             {
-                if (Att.Length > 1)
+                if (Values.Length > 1)
                 {
                     // The larger of the two is chosen explicitly rather than relying on the order
                     // GetMidValues returns them in.
-                    if ((double)Att[0] > (double)Att[1])
+                    if ((double)Values[0] > (double)Values[1])
                     {
-                        Value1 = ((double)Att[0]);
+                        Value1 = ((double)Values[0]);
                     }
                     else
                     {
-                        Value1 = ((double)Att[1]);
+                        Value1 = ((double)Values[1]);
                     }
                 }
                 else
                 {
-                    Value1 = ((double)Att[0]);
+                    Value1 = ((double)Values[0]);
                 }
             }
             // Released after each run; Base must run again before reuse.

@@ -39,17 +39,17 @@ namespace LorviRa
         }
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] myVals = cCol.GetHighWeightedValues();
-            if (myVals == null)
+            object[] Modes = cCol.GetHighWeightedValues();
+            if (Modes == null)
             {
                 Value1 = null;
             }
             else
             {
-                if (myVals.Length > 1)
+                if (Modes.Length > 1)
                 {
                     Value1 = null;
-                    foreach (object o in myVals)
+                    foreach (object o in Modes)
                     {
                         if (Value1 == null)
                         {
@@ -63,7 +63,7 @@ namespace LorviRa
                 }
                 else
                 {
-                    Value1 = (double)myVals[0];
+                    Value1 = (double)Modes[0];
                 }
             }
             cCol.Clear();

@@ -30,32 +30,32 @@ namespace LorviRa
             bFlag = false;
             if (Value2 != null)
             {
-                cCol.Add((double)Value2, (object)null);
+                cCol.Add((double)Value2, null);
             }
         }
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] myVals = cCol.GetMidValues();
-            if (myVals == null)
+            object[] Values = cCol.GetMidValues();
+            if (Values == null)
             {
                 Value1 = null;
             }
             else
             {
-                if (myVals.Length > 1)
+                if (Values.Length > 1)
                 {
-                    if ((double)myVals[0] < (double)myVals[1])
+                    if ((double)Values[0] < (double)Values[1])
                     {
-                        Value1 = (double)myVals[0];
+                        Value1 = (double)Values[0];
                     }
                     else
                     {
-                        Value1 = (double)myVals[1];
+                        Value1 = (double)Values[1];
                     }
                 }
                 else
                 {
-                    Value1 = (double)myVals[0];
+                    Value1 = (double)Values[0];
                 }
             }
             cCol.Clear();

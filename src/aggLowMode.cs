@@ -37,37 +37,35 @@ namespace LorviRa
         }
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] Att;
-            object Att2;
+            object[] Modes;
             
             // Returns every value sharing the top weight, or null when nothing was collected.
-            Att = cCol.GetHighWeightedValues();
-            if (Att == null) { Value1 = (null); }
+            Modes = cCol.GetHighWeightedValues();
+            if (Modes == null) { Value1 = (null); }
             else
             {
-                if (Att.Length > 1)
+                if (Modes.Length > 1)
                 {
                     Value1 = (null);
                     // For ties such as 4 and 9 each seen twice, the loop keeps the smallest, 4.
-                    foreach (object j in Att)
+                    foreach (object v in Modes)
                     {
-                        Att2 = j;
                         if (Value1 == null)
                         {
-                            Value1 = ((double)Att2);
+                            Value1 = ((double)v);
                         }
                         else
                         {
-                            if ((double)Att2 < (double)Value1)
+                            if ((double)v < (double)Value1)
                             {
-                                Value1 = ((double)Att2);
+                                Value1 = ((double)v);
                             }
                         }
                     }
                 }
                 else
                 {
-                    Value1 = ((double)Att[0]);
+                    Value1 = ((double)Modes[0]);
                 }
             }
             // The list is released so the next run starts from a fresh Base.

@@ -42,41 +42,41 @@ namespace LorviRa
 
         public override void Finish(ctcDirection bDirection, ref object Value1, ref object Value2, ref object Value3, ref colWeightedList cCol, ref bool bFlag)
         {
-            object[] tN = cCol.GetMidValues();
-            if (tN == null)
+            object[] Values = cCol.GetMidValues();
+            if (Values == null)
             {
                 Value1 = null;
             }
-            else if (tN.Length > 1)
+            else if (Values.Length > 1)
             {
-                object[] wN = new object[2];
-                wN[0] = cCol.GetWeight((double)tN[0]);
-                wN[1] = cCol.GetWeight((double)tN[1]);
+                object[] Weights = new object[2];
+                Weights[0] = cCol.GetWeight((double)Values[0]);
+                Weights[1] = cCol.GetWeight((double)Values[1]);
                 // With two middle values the heavier one wins, e.g. 3 (seen twice) beats 4 (seen
                 // once); with equal weights the lower value is taken.
-                if (((double)wN[0]) > ((double)wN[1]))
+                if (((double)Weights[0]) > ((double)Weights[1]))
                 {
-                    Value1 = (double)tN[0];
+                    Value1 = (double)Values[0];
                 }
-                else if (((double)wN[1]) > ((double)wN[0]))
+                else if (((double)Weights[1]) > ((double)Weights[0]))
                 {
-                    Value1 = (double)tN[1];
+                    Value1 = (double)Values[1];
                 }
                 else
                 {
-                    if (((double)tN[0]) < ((double)tN[1]))
+                    if (((double)Values[0]) < ((double)Values[1]))
                     {
-                        Value1 = (double)tN[0];
+                        Value1 = (double)Values[0];
                     }
                     else
                     {
-                        Value1 = (double)tN[1];
+                        Value1 = (double)Values[1];
                     }
                 }
             }
             else
             {
-                Value1 = (double)tN[0];
+                Value1 = (double)Values[0];
             }
             // The list is released so the next run has to call Base first.
             cCol.Clear();

@@ -124,7 +124,7 @@ namespace LorviRa
 			// With both null, the count is not increased, so a null input leaves no trace.
 			if (Value1 == null) {
 				if (Value2 == null){
-					Value1 = (object)null;
+					Value1 = null;
 				}else {
 					Value1 = (double)Value2;
 					Value3 = (double)Value3 + 1;
@@ -196,7 +196,7 @@ namespace LorviRa
 			object[] Modes = cCol.GetLowWeightedValues();
 			//If there are no modes, exit.
 			if (Modes == null)
-			{ Value1 = (object)null; }
+			{ Value1 = null; }
 			else if (Modes.Length > 1)
 			//Otherwise, if there are more than one, take the lowest anti-mode.
 			{
@@ -271,7 +271,7 @@ namespace LorviRa
 			object[] Values = cCol.GetMidValues();
 			//If there are no values, exit.
 			if (Values == null)
-			{ Value1 = (object)null; }
+			{ Value1 = null; }
 			else if (Values.Length > 1)
 			//Otherwise, if there is a pair of them, take the median or mode.
 			{
