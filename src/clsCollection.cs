@@ -134,7 +134,6 @@ namespace LorviRa
                 }
                 for (int i = 0; i < this.InnerList.Count; i++)
                 {
-                    c = this.InnerList[i];
                     if (!(Ident is string) && i + 1 == Convert.ToInt32(Ident)) { return i; }
                 }
             }

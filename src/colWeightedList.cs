@@ -51,7 +51,7 @@ namespace LorviRa
                 // entry.
                 if (c.Contains(value.ToString()))
                     // Weight By Name.
-                    ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) + (double)weight;
+                    ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) + weight;
                 else
                     c.Add(new colWeightedList.clsWeightedValue(value, weight), value.ToString());
             }
@@ -115,9 +115,9 @@ namespace LorviRa
         {
             // Divide By Weight.
             if (c.Contains(value.ToString()))
-                ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) / (double)weight;
+                ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) / weight;
             else
-                c.Add(new colWeightedList.clsWeightedValue(value, (double)1 / (double)weight), value.ToString());
+                c.Add(new colWeightedList.clsWeightedValue(value, 1d / weight), value.ToString());
         }
         public void Multiply(double value)
         {
@@ -131,7 +131,7 @@ namespace LorviRa
         {
             // Multiple By Weight.
             if (c.Contains(value.ToString()))
-                ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) * (double)weight;
+                ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) * weight;
             else
                 c.Add(new colWeightedList.clsWeightedValue(value, weight), value.ToString());
         }
@@ -146,9 +146,9 @@ namespace LorviRa
         {
             // Subtract Weight.
             if (c.Contains(value.ToString()))
-                ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) - (double)weight;
+                ((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight = (double)(((colWeightedList.clsWeightedValue)c[value.ToString()].Value).weight) - weight;
             else
-                c.Add(new colWeightedList.clsWeightedValue(value, -(double)weight), value.ToString());
+                c.Add(new colWeightedList.clsWeightedValue(value, -weight), value.ToString());
         }
         /// <summary>
         /// Only works by key. In single storage the entries have no value keys, so nothing is
