@@ -569,7 +569,7 @@ namespace LorviRa
         private void ParseCreationString(ref string sCS, bool bRemoveDiminsion)
         {
             string tSSub = null;
-            clsTimeCalc toch;
+            clsTimeCalc tChild;
             string[] tS = SafeSplit(sCS, " ");
             string[] tS1;
             string[] tS2;
@@ -639,10 +639,10 @@ namespace LorviRa
                     ChopChomp(ref tSSub);
                     do
                     {
-                        toch = new clsTimeCalc(m_SubDefault, ctcType.Single);
-                        ParseMs(tSSub, toch);
-                        toch.m_Count = 0;
-                        m_List.Add(toch);
+                        tChild = new clsTimeCalc(m_SubDefault, ctcType.Single);
+                        ParseMs(tSSub, tChild);
+                        tChild.m_Count = 0;
+                        m_List.Add(tChild);
                         i++;
                     } while (!(i > m_MaxCount));
                     m_Count = m_MaxCount;
@@ -651,8 +651,8 @@ namespace LorviRa
                 {
                     do
                     {
-                        toch = new clsTimeCalc(dimS, m_Level + 1);
-                        m_List.Add(toch);
+                        tChild = new clsTimeCalc(dimS, m_Level + 1);
+                        m_List.Add(tChild);
                         i++;
                     } while (!(i > m_MaxCount));
                     m_Count = m_MaxCount;
