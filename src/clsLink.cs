@@ -18,8 +18,8 @@ namespace LorviRa
         internal Thread t = null;
         internal System.Timers.Timer tmr = null;
 
-        internal Socket m_m_Sock;
-        public Socket m_Sock { get { return m_m_Sock; } set { m_m_Sock = value; } } //default socket for out going comms, for in coming comms this is the socket the thread listens on
+        internal Socket m_Socket;
+        public Socket m_Sock { get { return m_Socket; } set { m_Socket = value; } } //default socket for out going comms, for in coming comms this is the socket the thread listens on
 
         public Exception Err;
         private LorviRa.modTCOM.IclsLinker m_Parent;

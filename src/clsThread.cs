@@ -21,15 +21,15 @@ namespace LorviRa
 		int m_Port;
 		protected Assembly m_Asm;
 		protected IclsPluginHeader m_Assembly;
-		IcolThreader m__Parent;
+		IcolThreader m_Parent;
 		ctOpState m_OpState;
 
 		//~~~~~ PROPERTIES
 		
 		public IcolThreader Parent
 		{
-			get { return m__Parent; }
-			set { m__Parent = value; }
+			get { return m_Parent; }
+			set { m_Parent = value; }
 		}
 
 		//~~~~~ FUNCTIONS
@@ -209,7 +209,7 @@ namespace LorviRa
 			: this(p, sName, port, sGreeting)
 		{ }
 		public clsThread(string sName, int port, string sGreeting)
-			: this((IcolThreader)null, sName, port, sGreeting)
+			: this(null, sName, port, sGreeting)
 		{ }
 
 		//All of this nonsense is to provide a way to get people to use the server listening port within code, without reference/awareness of the servers own variables/structures/?AddressSpace

@@ -10,7 +10,7 @@ namespace LorviRa
         public clsApp m_App = null;
         public IclsApp App
         {
-            get { return (IclsApp)m_App; }
+            get { return m_App; }
             set { m_App = (clsApp)value; }
         }
 
@@ -20,7 +20,7 @@ namespace LorviRa
             {
                 // The parent is set before linking so the thread already belongs to this
                 // collection when linkAdd runs.
-                nT.Parent = (IcolThreader)this;
+                nT.Parent = this;
                 KeyValuePair<string,IclsThread > c = new KeyValuePair<string,IclsThread>(nT.Name, nT);
                 // Every thread after the first is linked as a read-write client link to the first
                 // thread's port on the local host; the first thread has nobody to link to.
@@ -47,7 +47,7 @@ namespace LorviRa
             try
             {
                 KeyValuePair<string, IclsThread> c = new KeyValuePair<string, IclsThread>(sName,
-                    (IclsThread)new clsThread((IcolThreader)this, sName, port));
+                    new clsThread(this, sName, port));
                 if (m_Threads.Count > 0)
                 {
                     ((IclsLinker)c.Value).linkAdd(System.Net.Dns.GetHostName(), m_Threads[0].Value.Port,ctlRole.Client, ctlPolarity.RW);

@@ -19,13 +19,13 @@ namespace LorviRa {
 		public override void Main() {
 			try {
 				// Sleep requests are only recorded and honoured here, once, at the start of Main.
-				if (bTO1) {
-					bTO1 = false;
-					Thread.Sleep(iTO);
+				if (bSleepMilliseconds) {
+					bSleepMilliseconds = false;
+					Thread.Sleep(iSleepMilliseconds);
 				}
-				if (bTO2) {
-					bTO2 = false;
-					Thread.Sleep(tsTO);
+				if (bSleepTimeSpan) {
+					bSleepTimeSpan = false;
+					Thread.Sleep(tsSleepTimeSpan);
 				}
 				
 				modTCOM.IclsLink cCurLink = null;
@@ -94,18 +94,18 @@ namespace LorviRa {
 			}
 		}
 		
-		private bool bTO1 = false;
-		private bool bTO2 = false;
-		private int iTO = 0;
-		private TimeSpan tsTO;
+		private bool bSleepMilliseconds = false;
+		private bool bSleepTimeSpan = false;
+		private int iSleepMilliseconds = 0;
+		private TimeSpan tsSleepTimeSpan;
 		
 		public override void Sleep(int millisecondsTimeout) {
-			bTO1 = true;
-			iTO = millisecondsTimeout;
+			bSleepMilliseconds = true;
+			iSleepMilliseconds = millisecondsTimeout;
 		}
 		public override void Sleep(TimeSpan timeout) {
-			bTO2 = true;
-			tsTO = timeout;
+			bSleepTimeSpan = true;
+			tsSleepTimeSpan = timeout;
 		}
 	}
 }
