@@ -73,9 +73,8 @@ namespace LorviRa
         {
             // Only slots below the count are read, so the unused null slots left by growth are
             // skipped.
-            int i = m_ConsoleMessageCount;
             StringBuilder sText = new StringBuilder("");
-            for (int j = 0; j < i; j++)
+            for (int j = 0; j < m_ConsoleMessageCount; j++)
             {
                 sText.Append(m_ConsoleMessages[j][0]);
             }

@@ -31,7 +31,7 @@ namespace LorviRa
         {
             // Parses one definition file line by line. The first word of a line is the field name,
             // in any case, and the rest of the line is its value.
-            KeyValuePair<string, clsAppHeader> y;
+            KeyValuePair<string, clsAppHeader> available;
             //load the file
 
             string[] sContents = File.ReadAllLines(sFilename);
@@ -78,7 +78,7 @@ namespace LorviRa
                             break;
                         // PLUGIN may repeat; each line adds one plugin name, kept in file order.
                         case "PLUGIN":
-                            Plugin.Add((string)sLine[1]);
+                            Plugin.Add(sLine[1]);
                             break;
                         case "MAXINSTANCES":
                             // A value that is not a number makes Convert.ToInt32 throw a
@@ -93,18 +93,18 @@ namespace LorviRa
             }
 
             //add this to the list of available apps
-            y = new KeyValuePair<string, clsAppHeader>(Key, new clsAppHeader());
+            available = new KeyValuePair<string, clsAppHeader>(Key, new clsAppHeader());
 
-            y.Value.Key = Key;
-            y.Value.Name = Name;
-            y.Value.AppGroup = AppGroup;
-            y.Value.Icon = Icon;
-            y.Value.Description = Description;
-            y.Value.Plugins = Plugin;
-            y.Value.Instances = 0;
-            y.Value.MaxInstances = maxInstances;
-            y.Value.AutoStart = autoStart;
-            m_Available.Add(y);
+            available.Value.Key = Key;
+            available.Value.Name = Name;
+            available.Value.AppGroup = AppGroup;
+            available.Value.Icon = Icon;
+            available.Value.Description = Description;
+            available.Value.Plugins = Plugin;
+            available.Value.Instances = 0;
+            available.Value.MaxInstances = maxInstances;
+            available.Value.AutoStart = autoStart;
+            m_Available.Add(available);
             Plugin = null;
         }
 
@@ -157,27 +157,26 @@ namespace LorviRa
         //load the app selected
         public void loadApp(string headerKey)
         {
-            KeyValuePair<string, clsApp> y;
+            KeyValuePair<string, clsApp> loaded;
 
-            foreach (var loopVarX in m_Available)
+            foreach (var available in m_Available)
             {
-                var x = loopVarX;
                 // Only the first header with a matching key is loaded, and the method then
                 // returns. An unknown key does nothing.
-                if (x.Value.Key == headerKey)
+                if (available.Value.Key == headerKey)
                 {
                     //create new App, and move in the definition
-                    y = new KeyValuePair<string, clsApp>(headerKey, new clsApp(x.Value));
+                    loaded = new KeyValuePair<string, clsApp>(headerKey, new clsApp(available.Value));
 
                     //populate available plugins
-                    y.Value.Plugins.populateAvailable();
+                    loaded.Value.Plugins.populateAvailable();
 
                     //load plugins associated
-                    foreach (string s in x.Value.Plugins)
+                    foreach (string s in available.Value.Plugins)
                     {
-                        y.Value.Plugins.Load(s);
+                        loaded.Value.Plugins.Load(s);
                     }
-                    m_Loaded.Add(y);
+                    m_Loaded.Add(loaded);
                     return;
                 }
             }
@@ -210,9 +209,8 @@ namespace LorviRa
 
             //read the directory
             string[] sFiles = Directory.GetFileSystemEntries(FromDirectory, "*.app");
-            foreach (var loopVarfN in sFiles)
+            foreach (var fN in sFiles)
             {
-                var fN = loopVarfN;
                 try
                 {
                     addAvailable(fN);

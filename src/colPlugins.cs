@@ -68,10 +68,10 @@ namespace LorviRa
 				theThread.ReadHeader(ref Key, ref Name, ref AppGroup, ref Icon, ref Description, ref Instances, ref AutoStart, ref PluginType, ref ListenPort);
 
 				//let's put this file & it's data into our easy-mapping dictionary/list
-				clsPluginHeader hheader = new clsPluginHeader(sFilename, Name, Key, AppGroup, Icon, sTypename, Description, Instances, AutoStart, PluginType, ListenPort);
-				KeyValuePair<string, IclsPluginHeader> aggxref = new KeyValuePair<string, IclsPluginHeader>(Key, (IclsPluginHeader)hheader);
+				clsPluginHeader header = new clsPluginHeader(sFilename, Name, Key, AppGroup, Icon, sTypename, Description, Instances, AutoStart, PluginType, ListenPort);
+				KeyValuePair<string, IclsPluginHeader> xref = new KeyValuePair<string, IclsPluginHeader>(Key, header);
 				// Keys are not checked for uniqueness; indexAvailable returns the last match.
-				m_Available.Add(aggxref);
+				m_Available.Add(xref);
 
 				//If AutoStart is set, Load it (Instantiate as Apprentice)
 				if (AutoStart)
@@ -247,9 +247,7 @@ namespace LorviRa
 		private void removeLoaded(int index)
 		{
 			//Decrement the number of running instances of the same Plugin
-			string k =  m_Loaded[index].Value.Assembly.Key;
-			IclsPluginHeader lResetCount = m_Available[indexAvailable(k)].Value;
-			lResetCount.Instances -= 1;
+			m_Available[indexAvailable(m_Loaded[index].Value.Assembly.Key)].Value.Instances -= 1;
 
 			this.Unload(index);
 			m_Loaded.Remove(m_Loaded[index]);
