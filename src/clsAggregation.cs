@@ -202,14 +202,14 @@ namespace LorviRa
 			{
 				// With tied low weights the smallest wins; 2, 7 and 4 each seen once give 2.
 				Value1 = null;
-				foreach (object variable in Modes)
+				foreach (object v in Modes)
 				{
 					if (Value1 == null)
-					{ Value1 = (double)variable; }
+					{ Value1 = (double)v; }
 					else
 					{
-						if ((double)variable < (double)Value1)
-							Value1 = (double)variable;
+						if ((double)v < (double)Value1)
+							Value1 = (double)v;
 					}
 				}
 			}
